@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class Attachable : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+}
