@@ -1,4 +1,4 @@
-// The start: builds the scene in code and runs frames on commands typed one a line.
+// The start: builds the scene in code and runs frames on typed commands.
 using UnityEngine;
 
 public static class Program {
@@ -31,8 +31,7 @@ public static class Program {
 	public static void Build(){
 		Engine.Reset();
 		GameObject camera = Make("camera", 0, 2), d = Make("Dewey", 0, 1.5f, null, 1, 1), lose = Hidden("lose panel");
-		camera.tag = "MainCamera";
-		camera.AddComponent<Camera>();
+		Camera.main = camera.AddComponent<Camera>();
 		foreach(string music in new[]{ "title", "gameplay" }) Make(music, 0, 0, camera.transform).AddComponent<AudioSource>().clip = Clip(music);
 		SmoothCamera follow = camera.AddComponent<SmoothCamera>();
 		follow.GetComponentsInChildren<AudioSource>()[0].Play();
@@ -114,9 +113,8 @@ public static class Program {
 			default: Console.WriteLine("not a command: " + line); return;
 		}
 		for(; frames > 0; frames--) Engine.Frame();
-		HingeJoint2D hinge = dewey.GetComponent<HingeJoint2D>();
-		Engine.Show($"Dewey {Show(dewey.transform.position)} velocity {Show(dewey.rigidbody2D.velocity)} camera {Show(Camera.main.transform.position)}"
-			+ $" spikes {Show(spikes.spikes.position)} fragments {lace.transform.children.Count - 1} hinge {(hinge.enabled ? hinge.connectedBody.gameObject.name : "off")}");
+		Engine.Show($"Dewey {Show(dewey.transform.position)} camera {Show(Camera.main.transform.position)}"
+			+ $" spikes {Show(spikes.spikes.position)} fragments {lace.transform.children.Count - 1} hinge {dewey.GetComponent<HingeJoint2D>().enabled}");
 	}
 
 	static string Show(Vector3 v) => $"({v.x:0.00}, {v.y:0.00})";

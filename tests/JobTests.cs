@@ -2,14 +2,14 @@ using UnityEngine;
 using Xunit;
 using static Program;
 
-//A test a job of shared/JOBS.md, through the example
 public class JobTests {
 	StringWriter output = new();
 	bool Said(string text) => output.ToString().Contains(text);
 	void Do(params string[] lines){ foreach(string line in lines) Program.Do(line); }
 	void Play(params string[] lines) => Do(["wait 2.1", "click 0 0", "wait 0.5", .. lines]);
 	Transform Lace => lace.transform;
-	bool Lost => Said("lose panel shown") && !dewey.activeInput && Lace.children.Count == 1; //The base hinge
+	HingeJoint2D Hinge => dewey.GetComponent<HingeJoint2D>();
+	bool Lost => Said("lose panel shown") && !dewey.activeInput && Lace.children.Count == 1 && !Hinge.enabled;
 
 	public JobTests(){
 		Build();
@@ -31,16 +31,19 @@ public class JobTests {
 		Play("click 5 3", "click 0 -1.5");
 		Assert.False(lace.shoelaceOut);
 		Do("click -3 3", "wait 0.5");
-		HingeJoint2D hinge = dewey.GetComponent<HingeJoint2D>();
 		Assert.Equal(14, Lace.children.Count); //The base hinge, and one a frame of 0.32 of 4.24 units
-		Assert.True(hinge.enabled && hinge.connectedBody == Lace.children[13].rigidbody2D && Lace.position == new Vector3(-3, 5, 0));
+		Assert.True(Hinge.enabled && Hinge.connectedBody == Lace.children[13].rigidbody2D && Lace.position == new Vector3(-3, 5, 0));
 		Assert.True(dewey.transform.rotation.y == 180 && Said("sound: lace throw"));
+		dewey.shootSpeed = 10;
+		dewey.maxShootLength = 3;
+		Do("rightclick", "click 3 3", "wait 0.5");
+		Assert.True(Lace.children.Count == 8 && Lace.position.y < 4.5); //Stops at 3.2 units, one each 0.4
 	}
 
 	[Fact]
 	public void RightClickTakesTheShoelaceIn(){
-		Play("click 3 3", "wait 0.5", "rightclick", "wait 0.1");
-		Assert.True(Lace.children.Count == 1 && Lace.position == lace.shoelaceTarget.position);
+		Play("click 3 3", "wait 0.5", "rightclick", "click 3 3", "rightclick", "wait 0.1");
+		Assert.True(Lace.children.Count == 1 && Lace.position == lace.shoelaceTarget.position && !Hinge.enabled);
 	}
 
 	[Fact]
@@ -76,7 +79,9 @@ public class JobTests {
 	[Fact]
 	public void RockingIntoTheAcidLoses(){
 		Play("click -3 3", "wait 0.5", "space", "wait 1.5");
-		Assert.True(Lost && Said("sound: acid") && Said("sound: lose"));
+		float speed = dewey.rigidbody2D.velocity.x;
+		Do("wait 0.2");
+		Assert.True(Lost && Said("sound: acid") && Said("sound: lose") && speed == dewey.rigidbody2D.velocity.x);
 	}
 
 	[Fact]

@@ -1,5 +1,4 @@
-// A plain stand-in for Unity, written for these scripts; it prints what a player sees and hears. Rotation is
-// not applied to children; masses are 1; bodies land on solid colliders with no body; joints are data only; no walls.
+// A plain stand-in for Unity for these scripts; it prints what a player sees and hears. Joints are data only.
 using System.Collections;
 using System.Reflection;
 
@@ -7,7 +6,7 @@ namespace UnityEngine {
 	public class Object {
 		public string name;
 
-		public static Object Instantiate(Object original){ //Copies a prefab into the scene
+		public static Object Instantiate(Object original){
 			GameObject prefab = ((Component)original).gameObject, copy = new GameObject(prefab.name + "(Clone)");
 			copy.components.AddRange(prefab.components.Skip(1).Select(c => (Component)c.MemberwiseClone()));
 			copy.components.ForEach(c => c.gameObject = copy);
@@ -44,7 +43,8 @@ namespace UnityEngine {
 
 	public class MonoBehaviour : Component {
 		internal bool awoke;
-		public void StartCoroutine(IEnumerator routine) => Engine.Run(routine);
+		public void StartCoroutine(IEnumerator routine) => Engine.Run(routine, this);
+		public void StopAllCoroutines() => Engine.coroutines.RemoveAll(c => c.owner == this);
 	}
 
 	public class Transform : Component {
@@ -60,8 +60,8 @@ namespace UnityEngine {
 	}
 
 	public class Camera : Component {
-		public static Camera main => GameObject.FindWithTag("MainCamera").GetComponent<Camera>();
-		public Vector3 ScreenToWorldPoint(Vector3 point) => transform.position + point; //World units from the camera
+		public static Camera main;
+		public Vector3 ScreenToWorldPoint(Vector3 point) => transform.position + point;
 	}
 
 	public struct Bounds { public Vector3 center, size; }
@@ -84,7 +84,7 @@ namespace UnityEngine {
 	public class HingeJoint2D : Component { public Rigidbody2D connectedBody; public bool collideConnected; }
 
 	public class Animator : Component {
-		public Dictionary<string, string> events = new(); //Trigger -> the event its clip sends
+		public Dictionary<string, string> events = new();
 		public void SetTrigger(string trigger){ if(events.TryGetValue(trigger, out string method)) gameObject.SendMessage(method); }
 	}
 
@@ -107,7 +107,7 @@ namespace UnityEngine {
 
 	public static class Input {
 		public static Vector3 mousePosition;
-		public static HashSet<string> down = new(), up = new(); //For one frame
+		public static HashSet<string> down = new(), up = new();
 		public static bool GetMouseButtonDown(int button) => down.Contains("mouse " + button);
 		public static bool GetKeyDown(string key) => down.Contains(key);
 		public static bool GetKeyUp(string key) => up.Contains(key);
@@ -147,16 +147,15 @@ namespace UnityEngine {
 			Magnitude(target - current) <= maxDistanceDelta ? target : current + (target - current) * (maxDistanceDelta / Magnitude(target - current));
 	}
 
-	public struct Quaternion { //Holds the angles it was made from
+	public struct Quaternion {
 		public float x, y, z;
 		public static Quaternion Euler(Vector3 angles) => Euler(angles.x, angles.y, angles.z);
 		public static Quaternion Euler(float x, float y, float z) => new Quaternion { x = x, y = y, z = z };
 	}
 
-	//The host: the scene and its frames
 	public static class Engine {
 		public static List<GameObject> scene = new();
-		static List<(IEnumerator routine, float at)> coroutines = new();
+		internal static List<(IEnumerator routine, float at, object owner)> coroutines = new();
 		static HashSet<(Collider2D, Collider2D)> contacts = new();
 
 		public static void Reset(){ scene.Clear(); coroutines.Clear(); contacts.Clear(); Time.time = 0; }
@@ -164,17 +163,17 @@ namespace UnityEngine {
 		internal static void Call(object target, string method, params object[] args) => target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic)?.Invoke(target, args);
 		internal static List<T> Live<T>() => scene.Where(g => g.activeSelf).SelectMany(g => g.components.OfType<T>()).ToList();
 
-		internal static void Awake(){ //Then Start
+		internal static void Awake(){
 			List<MonoBehaviour> woken = Live<MonoBehaviour>().Where(b => !b.awoke).ToList();
 			foreach(MonoBehaviour b in woken){ b.awoke = true; Call(b, "Awake"); }
 			foreach(MonoBehaviour b in woken) Call(b, "Start");
 		}
 
-		internal static bool Overlap(Bounds a, Bounds b) => //Touching counts
+		internal static bool Overlap(Bounds a, Bounds b) =>
 			Math.Abs(a.center.x - b.center.x) <= (a.size.x + b.size.x) / 2 + 1e-3f && Math.Abs(a.center.y - b.center.y) <= (a.size.y + b.size.y) / 2 + 1e-3f;
 
-		internal static void Run(IEnumerator routine){
-			if(routine.MoveNext()) coroutines.Add((routine, Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : Time.deltaTime)));
+		internal static void Run(IEnumerator routine, object owner){
+			if(routine.MoveNext()) coroutines.Add((routine, Time.time + (routine.Current is WaitForSeconds wait ? wait.seconds : Time.deltaTime), owner));
 		}
 
 		public static void Frame(){
@@ -182,7 +181,7 @@ namespace UnityEngine {
 			foreach(MonoBehaviour b in Live<MonoBehaviour>()) Call(b, "FixedUpdate");
 			Step();
 			foreach(MonoBehaviour b in Live<MonoBehaviour>()) Call(b, "Update");
-			foreach(var c in coroutines.Where(c => c.at <= Time.time + 1e-3f).ToList()){ coroutines.Remove(c); Run(c.routine); }
+			foreach(var c in coroutines.Where(c => c.at <= Time.time + 1e-3f).ToList()){ coroutines.Remove(c); Run(c.routine, c.owner); }
 			Input.down.Clear();
 			Input.up.Clear();
 			Time.time += Time.deltaTime;
@@ -195,12 +194,12 @@ namespace UnityEngine {
 				Collider2D mine = body.GetComponent<Collider2D>();
 				foreach(Collider2D other in Live<Collider2D>().Where(c => mine != null && c != mine)){
 					bool touching = mine.enabled && other.enabled && Overlap(mine.bounds, other.bounds), trigger = mine.isTrigger || other.isTrigger;
-					if(touching && body.velocity.y < 0 && !trigger && other.rigidbody2D == null){ //Land on top
+					if(touching && body.velocity.y < 0 && !trigger && other.rigidbody2D == null){
 						body.transform.localPosition.y += other.bounds.center.y + (other.size.y + mine.size.y) / 2 - body.transform.position.y;
 						body.velocity.y = 0;
 					}
 					if(!touching) contacts.Remove((mine, other));
-					else if(contacts.Add((mine, other))) //The collider met is told
+					else if(contacts.Add((mine, other)))
 						other.gameObject.SendMessage(trigger ? "OnTriggerEnter2D" : "OnCollisionEnter2D", trigger ? mine : new Collision2D { gameObject = mine.gameObject });
 				}
 			}

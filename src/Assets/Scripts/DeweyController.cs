@@ -59,6 +59,8 @@ public class DeweyController : MonoBehaviour {
 				shoelace.Reset();
 				shoelaceOut = false;
 				shoelace.shoelaceOut = false;
+				myHingeJoint.enabled = false;
+				StopAllCoroutines();
 			}
 
 			if(Input.GetKeyDown("space")){
@@ -98,7 +100,7 @@ public class DeweyController : MonoBehaviour {
 		shoelace.Reset();
 
 		Vector3 shoelaceDirection = endPoint - transform.position;
-		float angle = Vector3.Angle(shoelaceDirection, Vector3.right);
+		float angle = Vector3.Angle(shoelaceDirection, Vector3.right) * (shoelaceDirection.y < 0 ? -1 : 1);
 		shoelace.transform.rotation = Quaternion.Euler(0,0,angle);
 
 		float fragmentLength = shoelace.GetFragmentLength ();
@@ -111,8 +113,8 @@ public class DeweyController : MonoBehaviour {
 				shoelace.transform.position, endPoint, (Time.deltaTime * shootSpeed)
 			);
 			float distancePassed = Vector3.Magnitude(shoelace.transform.position - markPosition);
-			totalDistance += distancePassed;
 			if(distancePassed > fragmentLength){
+				totalDistance += distancePassed;
 				if(totalDistance < maxShootLength){
 					int fragmentsToAdd = (int)(distancePassed / fragmentLength);
 					Debug.Log(fragmentsToAdd);
@@ -123,13 +125,14 @@ public class DeweyController : MonoBehaviour {
 				} else{
 					myHingeJoint.enabled = true;
 					myHingeJoint.connectedBody = lastFragment.rigidbody2D;
+					break;
 				}
 			}
 			yield return null;
 		}
 
 		myHingeJoint.enabled = true;
-		myHingeJoint.connectedBody = lastFragment.rigidbody2D;
+		myHingeJoint.connectedBody = lastFragment?.rigidbody2D;
 	}
 
 	public void EndGame(){
@@ -137,5 +140,8 @@ public class DeweyController : MonoBehaviour {
 		shoelace.Reset ();
 		shoelaceOut = false;
 		shoelace.shoelaceOut = false;
+		myHingeJoint.enabled = false;
+		StopAllCoroutines();
+		applyRock = false;
 	}
 }
